@@ -1,0 +1,9 @@
+/// <summary>
+/// Busy is a separate state from Normal, distinct from being dead.
+/// </summary>
+public enum CreatureState
+{
+    Normal,
+    Dead,
+    Busy
+}

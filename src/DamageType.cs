@@ -1,0 +1,8 @@
+/// <summary>
+/// Damage kinds passed to ISSTarget.Damage.
+/// </summary>
+public enum DamageType
+{
+    Physical,
+    Fire
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Anything that can be reset to empty.
+/// </summary>
+public interface IClearable
+{
+    void Clear();
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Called when the active input system switches.
+/// </summary>
+public interface IControllerUI
+{
+    void OnChangeInputSystem();
+}

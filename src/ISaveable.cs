@@ -1,0 +1,7 @@
+/// <summary>
+/// Exposes the data an object saves.
+/// </summary>
+public interface ISaveable
+{
+    ISaveData SaveData { get; }
+}

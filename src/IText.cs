@@ -1,0 +1,6 @@
+/// <summary>
+/// Exposes read-only text.
+/// </summary>
+public interface IText {
+    string Text { get; }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Active input method.
+/// </summary>
+public enum InputSystem
+{
+    MouseAndKeyboard,
+    Controller,
+}

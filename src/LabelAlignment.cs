@@ -1,0 +1,7 @@
+/// <summary>
+/// Tooltip label tone.
+/// </summary>
+public enum LabelAlignment
+{
+    Good,Neutral,Bad
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Selection states; NONE is last.
+/// </summary>
+public enum SelectType
+{
+    Hover, Pressed, Selected, Unselected, Switch, NONE
+}
