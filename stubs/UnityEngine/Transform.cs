@@ -1,0 +1,53 @@
+// Stand-in for UnityEngine.Transform: position, rotation, scale and the parent/child links.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Transform : Component
+    {
+        private Transform parentTransform;
+        internal readonly List<Transform> children = new List<Transform>();
+
+        internal Transform()
+        {
+        }
+
+        public Vector3 position { get; set; }
+
+        public Quaternion rotation { get; set; } = Quaternion.identity;
+
+        public Vector3 localScale { get; set; } = Vector3.one;
+
+        public Transform parent
+        {
+            get => parentTransform;
+            set => SetParent(value);
+        }
+
+        public int childCount => children.Count;
+
+        public Transform GetChild(int index) => children[index];
+
+        public void SetParent(Transform parent)
+        {
+            bool was = gameObject.activeInHierarchy;
+            Attach(parent);
+            if (was != gameObject.activeInHierarchy) gameObject.ActiveChanged();
+        }
+
+        internal void Attach(Transform parent)
+        {
+            parentTransform?.children.Remove(this);
+            parentTransform = parent;
+            parent?.children.Add(this);
+        }
+
+        internal void Detach() => Attach(null);
+
+        public void Rotate(Vector3 axis, float angle, Space relativeTo)
+        {
+            Quaternion turn = Quaternion.AngleAxis(angle, axis);
+            rotation = relativeTo == Space.Self ? rotation * turn : turn * rotation;
+        }
+    }
+}
