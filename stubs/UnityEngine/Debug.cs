@@ -1,0 +1,18 @@
+// Stand-in for UnityEngine.Debug: log lines with their level on standard output.
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        public static void Log(object message) => Write("Log", message);
+        public static void Log(object message, Object context) => Write("Log", message);
+        public static void LogWarning(object message) => Write("Warning", message);
+        public static void LogWarning(object message, Object context) => Write("Warning", message);
+        public static void LogError(object message) => Write("Error", message);
+        public static void LogError(object message, Object context) => Write("Error", message);
+
+        private static void Write(string level, object message) =>
+            Console.Out.WriteLine("[" + level + "] " + (message == null ? "Null" : message.ToString()));
+    }
+}
