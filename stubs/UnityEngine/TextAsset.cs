@@ -1,0 +1,17 @@
+// Stand-in for UnityEngine.TextAsset: the text of a resource file.
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        public TextAsset() : this("")
+        {
+        }
+
+        public TextAsset(string text)
+        {
+            this.text = text;
+        }
+
+        public string text { get; }
+    }
+}
