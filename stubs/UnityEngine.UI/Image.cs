@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.UI.Image: a UI picture showing a sprite.
+namespace UnityEngine.UI
+{
+    public class Image : MonoBehaviour
+    {
+        public Sprite sprite { get; set; }
+
+        public Color color { get; set; } = Color.white;
+    }
+}
