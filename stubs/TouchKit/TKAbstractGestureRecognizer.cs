@@ -1,0 +1,4 @@
+// Stand-in for TouchKit's TKAbstractGestureRecognizer: the base of gesture recognizers.
+public abstract class TKAbstractGestureRecognizer
+{
+}
