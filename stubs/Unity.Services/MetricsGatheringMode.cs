@@ -1,0 +1,10 @@
+// Stands in for Unity.Services.UserReporting.Client.MetricsGatheringMode.
+namespace Unity.Services.UserReporting.Client
+{
+    public enum MetricsGatheringMode
+    {
+        Legacy,
+        Automatic,
+        Disabled
+    }
+}
