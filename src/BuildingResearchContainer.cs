@@ -4,9 +4,9 @@ using System.Collections;
 using System.Collections.Generic;
 
 using UnityEngine;
-using UnityEngine.Serialization;
 
 using Cat;
+using Debug = UnityEngine.Debug;
 
 /// <summary>
 /// A research slot holding alternative building definitions; the chosen one is stored in the
@@ -200,7 +200,7 @@ public class BuildingResearchContainer
 
         if(choice == null) {
             Debug.LogError($"[RES CHOICE] Still nothing could be selected! Should not happen! Force as not chosen then.");
-            // Returns with the requested index still stored from the first assignment.
+            ChosenIndex = 0;
             return;
         }
         

@@ -57,6 +57,7 @@ public class CameraZoomer : GameVisualElement
 
 	private readonly float manualControlSpeed = 1f / 64f;
 	private static bool UPDATE_UNZOOMED_ALWAYS = true;
+	private static bool CONTINUOUS_ALIGN_TO_VIEW = false;
 
 	private bool ShouldHideMenusOnManualZoom
 	{
@@ -265,7 +266,7 @@ public class CameraZoomer : GameVisualElement
 			if (InputEnabler.Instance.CanInteractInGame == false)
 				goto FinalStep;
 
-			if (StaticInput.CurrentInputSystem == InputSystem.MouseKeyboard && !shouldIgnoreContext)
+			if (StaticInput.CurrentInputSystem == InputSystem.MouseAndKeyboard && !shouldIgnoreContext)
 			{
 				if (StaticInput.IsMouseOnScreen() == false) goto FinalStep;
 			}
@@ -296,7 +297,7 @@ public class CameraZoomer : GameVisualElement
 							}
 							else
 							{
-								zoomAxisDelta = StaticInput.ScrollAxisDelta();
+								zoomAxisDelta = StaticInput.ScrollAxisDelta(true);
 							}
 						}
 						else
@@ -451,7 +452,7 @@ public class CameraZoomer : GameVisualElement
 					//Panning At Edges
 					if (GConfig.I.panningAtEdges && OConfig.Instance.AllowCameraEdgePanning
 						&& !inputGiven
-						&& (StaticInput.CurrentInputSystem == InputSystem.MouseKeyboard)
+						&& (StaticInput.CurrentInputSystem == InputSystem.MouseAndKeyboard)
 						&& CanPan
 						&& DConfig.I.disableCameraPan == false
 						&& UIUtils.IsOnGUI() == false)

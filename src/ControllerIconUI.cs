@@ -269,7 +269,7 @@ public class ControllerIconUI : GameUIElement, IControllerUI
             case InputSystem.Controller:
                 this.gameObject.SetActiveFast(true);
                 break;
-            case InputSystem.Id:
+            case InputSystem.MouseAndKeyboard:
                 if (!this.alwaysShow)
                 {
                     this.iconUI.SetActive(false);
@@ -317,6 +317,7 @@ public class ControllerIconUI : GameUIElement, IControllerUI
     private bool forceShowKey;
     public bool alwaysShow;
     public bool ignoreScaling;
+    public bool verbose;
     public InteractableUIElement InputElement; //dynamic input
 
     [Header("UI")]

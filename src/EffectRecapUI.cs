@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cat;
 using Cat.Localization;
-using Cat.StringParser;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 

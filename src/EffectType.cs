@@ -43,6 +43,7 @@ public enum EffectType
     /// </summary>
     ScaleRiseTemp, ScaleLowerTemp, ScaleChange, // Scales should work like Parameter changers
     TagAdd,
+    Unknown,
 
     NONE = 1000
 }

@@ -1,5 +1,4 @@
 using Cat.Localization;
-using Engine;
 using Prirorex.Saving;
 using UnityEngine;
 

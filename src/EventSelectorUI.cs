@@ -1,4 +1,3 @@
-using BelowTheBelt.Framework;
 using UnityEngine;
 
 public class EventSelectorUI : GameUIElement

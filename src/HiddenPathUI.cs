@@ -1,12 +1,9 @@
 using System.Linq;
 
 using UnityEngine;
-using UnityEngine.Serialization;
 
-using TMPro;
 
 using Cat;
-using CatGameLib;
 using UnityEngine.UI;
 
 public class HiddenPathUI : GameUIElement

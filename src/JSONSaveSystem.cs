@@ -11,6 +11,7 @@ using Steamworks;
 using Cat;
 using System.Linq;
 using Debug = UnityEngine.Debug;
+using NetworkCode;
 
 /// <summary>
 /// Keeps typed values per key in five dictionaries and writes them as one JSON list. List index 0
@@ -120,8 +121,7 @@ public class JSONSaveSystem : ISaveSystem
     }
 
     /// <summary>
-    /// Removes the key from the int, float, bool and string stores. The serialized-object store is
-    /// left unchanged.
+    /// Removes the key from every store.
     /// </summary>
     public void DeleteKey(string k)
     {
@@ -133,6 +133,7 @@ public class JSONSaveSystem : ISaveSystem
             boolValues.Remove(k);
         if (stringValues.ContainsKey(k))
             stringValues.Remove(k);
+        stringObjectValues.Remove(k);
     }
 
     ///////////////////////////////////////////////////////////////////////////////

@@ -364,14 +364,13 @@ public class SaveGameData : AbstractSaveData
     }
 
     /// <summary>
-    /// Unlike the other named-game methods, saveGameName is used as the full key, with no "game_"
-    /// prefix added.
+    /// Copies the named game to the file newName.
     /// </summary>
     public void Copy(string saveGameName, string newName)
     {
         ISaveSystem saveSystem = Game.I.saveSystemGame;
         // Switch to the named file
-        saveSystem.ForceSaveKey(saveGameName);
+        saveSystem.ForceSaveKey($"game_{saveGameName}");
         if (saveSystem.ExistsFile())
             saveSystem.CopyTo(newName);
         saveSystem.ForceSaveKey("game");

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Cat.Localization;
-using Engine;
 using Prirorex.Saving;
 using UnityEngine;
 

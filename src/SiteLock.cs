@@ -32,9 +32,21 @@ public class SiteLock : MonoBehaviour
             appearGo.gameObject.SetActiveFast(false);
     }
 
+    /// <summary>
+    /// A page URL that matches none of the allowed ones is pirated; with no page URL (not a web
+    /// build) it is not.
+    /// </summary>
     public bool IsPiratedWebPlayer(IList<string> allowedAbsoluteUrls)
     {
-	    return false;
+        string url = Application.absoluteURL;
+        if (string.IsNullOrEmpty(url))
+            return false;
+        foreach (string allowed in allowedAbsoluteUrls)
+        {
+            if (Regex.IsMatch(url, WildcardToRegex(allowed)))
+                return false;
+        }
+        return true;
     }
 
     /// <summary>

@@ -8,9 +8,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
-using DG;
 using Steamworks;
-using TMPro;
 using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.UI;
@@ -111,7 +109,7 @@ public class StaticInput : MonoBehaviour
             bool controllerOn = false;
             if (GConfig.I.EnableControllerSupport)
             {
-                for (int i = 0; i < (int) GameInput.MAX; i++)
+                for (int i = 0; i < (int) GameInput.COUNT; i++)
                 {
                     var gameInput = (GameInput) i;
                     var pressed = IsControllerButtonPressed(gameInput);
@@ -282,11 +280,11 @@ public class StaticInput : MonoBehaviour
 
     private static bool[] checkingThisFrame = new bool[END_ENUM];
 
-    private static bool[] lastFramePressedGame = new bool[(int) GameInput.MAX];
-    private static bool[] checkingThisFrameGame = new bool[(int) GameInput.MAX];
+    private static bool[] lastFramePressedGame = new bool[(int) GameInput.COUNT];
+    private static bool[] checkingThisFrameGame = new bool[(int) GameInput.COUNT];
 
-    private static bool[] lastFrameUpGame = new bool[(int) GameInput.MAX];
-    private static bool[] lastFrameDownGame = new bool[(int) GameInput.MAX];
+    private static bool[] lastFrameUpGame = new bool[(int) GameInput.COUNT];
+    private static bool[] lastFrameDownGame = new bool[(int) GameInput.COUNT];
     private static bool lastFrameDownAny;
 
     private static float[] defaultInputDualAxis = new float[2] {0, 0};
@@ -317,7 +315,7 @@ public class StaticInput : MonoBehaviour
 
         lastFrameDownAny = false;
 
-        for (int i = 0; i < (int) GameInput.MAX; i++)
+        for (int i = 0; i < (int) GameInput.COUNT; i++)
         {
             lastFrameDownGame[i] = false;
             lastFrameUpGame[i] = false;
@@ -505,12 +503,12 @@ public class StaticInput : MonoBehaviour
         try
         {
             if (up)
-                return Input.GetKeyUp(key);
+                return Input.GetKeyUp((KeyCode)key);
 
             if (down)
-                return Input.GetKeyDown(key);
+                return Input.GetKeyDown((KeyCode)key);
 
-            return Input.GetKey(key);
+            return Input.GetKey((KeyCode)key);
         }
         catch (Exception)
         {
@@ -1022,7 +1020,7 @@ public class StaticInput : MonoBehaviour
             case InputSystem.MouseAndKeyboard:
                 if (gameInput ==  GameInput.focusCommonMenu ||
                     gameInput >= GameInput.prevTab && gameInput <= GameInput.nextTab ||
-                    gameInput >= GameInput.AnalogScroll_MouseWheel && gameInput <= GameInput.AnalogScroll_Joystick
+                    gameInput >= GameInput.AnalogScroll_Joystick && gameInput <= GameInput.AnalogScroll_Mouse
                    ) return false;
 
                 return true;

@@ -2,7 +2,6 @@ using UnityEngine;
 using JetBrains.Annotations;
 using System.Linq;
 using Steamworks;
-using UnityEngine.Serialization;
 using NetworkCode;
 
 

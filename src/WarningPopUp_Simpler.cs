@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using TMPro;
 public class WarningPopUp_Simpler : GameUIElement
 {
 
@@ -65,8 +64,8 @@ public class WarningPopUp_Simpler : GameUIElement
         }
         else
         {
-            // With the animation off, the marker rests at the offset point, not at startPos.
-            targetPos = start;
+            // With the animation off, the marker rests at its rest position.
+            targetPos = end;
             SetPos(targetPos, false);
         }
     }
