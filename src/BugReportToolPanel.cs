@@ -1,0 +1,4 @@
+public class BugReportToolPanel
+{
+    public bool IsOpen;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// A building on the map.
+/// </summary>
+public class Building : MonoBehaviour
+{
+    public bool isAnimatingAction;
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The buildings of the game.
+/// </summary>
+public class BuildingsHandler
+{
+}

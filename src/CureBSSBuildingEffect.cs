@@ -1,0 +1,4 @@
+public class CureBSSBuildingEffect : EventEffect
+{
+    public BSSDefinition curedBSSDef;
+}

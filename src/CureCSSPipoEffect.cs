@@ -1,0 +1,4 @@
+public class CureCSSPipoEffect : EventEffect
+{
+    public CSSDefinition curedCSSDef;
+}

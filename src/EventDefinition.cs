@@ -1,0 +1,8 @@
+public class EventDefinition : GameElementDefinition
+{
+    public int requiredMinPips;
+    public EventLogic EventLogicPrefab;
+    public SelectionResult PotentialSelectionResult;
+    public TagAssignment[] TagAssignments;
+    public LabelDefinition[] ConnectionAssignments;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Which scores to ask for.
+/// </summary>
+public class HighscoreFilter
+{
+    public HighscoreSource source;
+}

@@ -1,0 +1,4 @@
+public static class HighscoreHandler
+{
+    public static bool VERBOSE = false;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Builds the options screen.
+/// </summary>
+public static class OptionsGenerator
+{
+    public static bool VERBOSE = false;
+}

@@ -1,0 +1,5 @@
+public class PauseMenu
+{
+    public bool IsOpen;
+    public Ref<InputFocusGroupNonGeneric> FocusGroupRef;
+}

@@ -1,0 +1,4 @@
+public class PipoEventSelector : EventSelector
+{
+    public PipSelectionFilters pipSelectionFilters = new PipSelectionFilters();
+}

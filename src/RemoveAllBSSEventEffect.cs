@@ -1,0 +1,4 @@
+public class RemoveAllBSSEventEffect : EventEffect
+{
+    public BSSDefinition def;
+}

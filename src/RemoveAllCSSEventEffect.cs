@@ -1,0 +1,4 @@
+public class RemoveAllCSSEventEffect : EventEffect
+{
+    public CSSDefinition def;
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A node of the research tree.
+/// </summary>
+public class ResearchTreeNode
+{
+}

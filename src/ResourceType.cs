@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ResourceType : GameElementDefinition
+{
+    public Sprite SpecificIcon;
+    public Sprite sprite;
+}

@@ -1,0 +1,4 @@
+public class SpecialStateBuildingEffect : EventEffect
+{
+    public BSSDefinition bssDef;
+}

@@ -1,0 +1,4 @@
+public class SpecialStateCreatureEffect : EventEffect
+{
+    public CSSDefinition cssDefinition;
+}

@@ -1,0 +1,4 @@
+public class SpecialStatePipoEffect : EventEffect
+{
+    public CSSDefinition cssDef;
+}

@@ -1,0 +1,4 @@
+public class SpecialStateTerrainEffect : EventEffect
+{
+    public BSSDefinition bssDef;
+}

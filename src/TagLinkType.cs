@@ -1,0 +1,4 @@
+public enum TagLinkType
+{
+    Action
+}

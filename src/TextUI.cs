@@ -1,0 +1,4 @@
+public class TextUI : GameUIElement
+{
+    public string Text;
+}

@@ -1,0 +1,4 @@
+public class TraitDefinition : GameElementDefinition
+{
+    public LabelDefinition LabelDef;
+}

@@ -1,0 +1,6 @@
+public class TutorialController
+{
+    public bool enabled;
+
+    public bool IsEnabled() => enabled;
+}

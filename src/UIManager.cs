@@ -1,0 +1,7 @@
+/// <summary>
+/// The menu shown outside play, if any.
+/// </summary>
+public static class UIManager
+{
+    public static BaseMenu BaseMenu;
+}

@@ -1,0 +1,6 @@
+public class UIScalesHandler
+{
+    public class ScaleDelta
+    {
+    }
+}

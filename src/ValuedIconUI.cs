@@ -1,0 +1,6 @@
+/// <summary>
+/// An icon with a value beside it.
+/// </summary>
+public class ValuedIconUI : GameUIElement
+{
+}
