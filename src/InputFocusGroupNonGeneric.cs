@@ -22,6 +22,8 @@ public class InputFocusGroupNonGeneric : MonoBehaviour
 
     public void StartFocusing()
     {
+        if (FocusGroupStatics.CurrentlyFocused != null && FocusGroupStatics.CurrentlyFocused != this)
+            FocusGroupStatics.CurrentlyFocused.StopFocusing();
         enabled = true;
         FocusGroupStatics.CurrentlyFocused = this;
         StaticInput.lastFocusGroup = this;
