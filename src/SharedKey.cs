@@ -2,6 +2,8 @@
 /// Keys of keyboard, mouse and controller in one list. Below AXIS_START the values are the
 /// engine's KeyCode values; from it on they are axis directions in pairs, the even one reading
 /// the axis positive and the odd one negative; the scroll wheel comes from MOUSE_ADDITIONAL_START.
+/// HorizontalLeft sits after the keyboard keys: those before it are drawn as text, mouse and
+/// controller keys as sprites.
 /// </summary>
 public enum SharedKey
 {
@@ -28,6 +30,7 @@ public enum SharedKey
     LeftShift = 304,
     LeftControl = 306,
     LeftAlt = 308,
+    HorizontalLeft = 320,
     Mouse0 = 323,
     Mouse1,
     Mouse2,
@@ -45,7 +48,6 @@ public enum SharedKey
     JoystickButton7,
     JoystickButton8,
     JoystickButton9,
-    HorizontalLeft = 1001,
     LStickUp = 1002,
     LStickDown,
     LStickRight = 1004,
