@@ -56,4 +56,83 @@ public class PlatformTests : GameTest
         Assert.True(achieved);
         Assert.Equal(new[] { "ACH_FIRST" }, stored);
     }
+
+    [Fact]
+    public void StatsAreReadFromSteamStoredAndReadAgainOnInvalidParam()
+    {
+        SteamUserStats.ResetAllStats(true);
+        SteamUserStats.SetStat("N_DAYS_PASSED", 7);
+        SteamUserStats.SetAchievement("ACH_DONE");
+        StartGame();
+        StatisticsHandler stats = Game.I.statisticsHandler;
+        stats.Register(StatisticType.N_PIP_DEATHS, 2, true);
+        AchievementData done = Achievement("ACH_DONE");
+        AchievementData open = Achievement("ACH_OPEN");
+        Game.Ready = false;
+        RunFrames(2);
+        Assert.False(done.alreadyComplete);
+        Game.Ready = true;
+        RunFrames(1);
+
+        Assert.True(done.alreadyComplete);
+        Assert.False(open.alreadyComplete);
+        Assert.Equal(7, stats.GetValue(StatisticScope.Global, StatisticType.N_DAYS_PASSED));
+        Assert.Equal(7, Game.I.PlayerProfileData.saveSystem.GetInt("stat_N_DAYS_PASSED"));
+        Assert.Equal(0, stats.GetValue(StatisticScope.Global, StatisticType.N_PIP_DEATHS));
+
+        stats.Increment(StatisticType.N_EVENTS_PREVENTED, 3);
+        PlatformManager.Instance.RegisterStats();
+        SteamUserStats.NextStoreResult = EResult.k_EResultInvalidParam;
+        RunFrames(1);
+        Assert.Equal(3, SteamStat(StatisticType.N_EVENTS_PREVENTED));
+        SteamUserStats.SetStat("N_EVENTS_PREVENTED", 1);
+        SteamUserStats.SetAchievement("ACH_OPEN");
+        RunFrames(1);
+        Assert.Equal(1, stats.GetValue(StatisticScope.Global, StatisticType.N_EVENTS_PREVENTED));
+        Assert.True(open.alreadyComplete);
+
+        PlatformManager.Instance.ResetAllStats();
+        SteamUserStats.GetAchievement("ACH_DONE", out bool achieved);
+        Assert.False(achieved);
+        Assert.Equal(0, SteamStat(StatisticType.N_DAYS_PASSED));
+    }
+
+    [Fact]
+    public void NothingIsStoredWhileAchievementsAreOff()
+    {
+        SteamUserStats.ResetAllStats(true);
+        GConfig.I.EnableAchievements = false;
+        StartGame();
+        RunFrames(1);
+        Game.I.statisticsHandler.Increment(StatisticType.N_DAYS_PASSED, 5);
+        PlatformManager.Instance.RegisterStats();
+        RunFrames(2);
+
+        Assert.Equal(0, SteamStat(StatisticType.N_DAYS_PASSED));
+    }
+
+    [Fact]
+    public void PostedScoreIsReadBackByFilter()
+    {
+        SteamUserStats.AddLeaderboardEntry(SteamScoreKeeper.LEADERBOARD_NAME, 1, 500);
+        SteamUserStats.AddLeaderboardEntry(SteamScoreKeeper.LEADERBOARD_NAME, 2, 100);
+        StartGame();
+        IScoreKeeper keeper = PlatformManager.Instance.ScoreKeeper;
+        HighscoreResult result = new HighscoreResult();
+
+        keeper.DoPostScore(new HighScore { score = 300 });
+        keeper.DoGetScores(new HighscoreFilter { source = HighscoreSource.Global }, 10);
+        Assert.False(keeper.TryRetrieveScores(result));
+        RunFrames(2);
+        Assert.True(keeper.TryRetrieveScores(result));
+        Assert.Equal(new[] { 500, 300, 100 }, result.scores.ConvertAll(s => s.score));
+        Assert.Equal(2, result.scores[1].rank);
+        Assert.Equal(Environment.UserName, result.scores[1].playerName);
+
+        keeper.DoGetScores(new HighscoreFilter { source = HighscoreSource.Personal }, 2);
+        RunFrames(1);
+        Assert.True(keeper.TryRetrieveScores(result));
+        Assert.Equal(new[] { 500, 300 }, result.scores.ConvertAll(s => s.score));
+        Assert.False(keeper.FoundError);
+    }
 }
