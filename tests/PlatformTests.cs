@@ -135,4 +135,25 @@ public class PlatformTests : GameTest
         Assert.Equal(new[] { 500, 300 }, result.scores.ConvertAll(s => s.score));
         Assert.False(keeper.FoundError);
     }
+
+    [Fact]
+    public void SteamOffOrShutDownLeavesThePlatformUninitialised()
+    {
+        StartGame();
+        Host.Reset();
+        Assert.False(PlatformManager.Initialized);
+
+        GConfig.I.enableSteam = false;
+        StartGame();
+        PlatformManager manager = Game.I.GetComponent<PlatformManager>();
+
+        Assert.False(PlatformManager.Initialized);
+        Assert.Null(Game.I.GetComponent<SteamAchievementsController>());
+        Assert.Equal("Player", Game.I.playerGameDetails.personaName);
+        manager.UnlockAchievement(Achievement("ACH_OFF"));
+        SteamUserStats.GetAchievement("ACH_OFF", out bool achieved);
+        Assert.False(achieved);
+        manager.Platform.ScoreKeeper.DoPostScore(new HighScore { score = 1 });
+        Assert.True(manager.Platform.ScoreKeeper.FoundError);
+    }
 }

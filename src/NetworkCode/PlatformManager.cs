@@ -79,6 +79,7 @@ namespace NetworkCode
             if (!Initialized)
                 return;
             Platform.Destroy();
+            m_initialized_static = m_initialized = false;
             if (DConfig.I.steamVerbose) Debug.Log("[Platform] Shutdown");
         }
 
