@@ -221,7 +221,6 @@ public class BuildingResearchContainer
         
 
         if(choice != null) {
-            choice.SetEncountered();
             // Recomputed because the fallback may have picked a different option than requested.
             index = ulist.IndexOf(choice) + 1;
 
@@ -231,6 +230,7 @@ public class BuildingResearchContainer
                     choice.jobDefinition.DirectUnlock(true);
                 }   
             }
+            choice.SetEncountered();
         }
         ChosenIndex = index;
     }
