@@ -9,7 +9,7 @@ public class EventConstraintsUI : GameUIElement
 
     /// <summary>
     /// Rebuilds the requirement list for an event and counts the rows in NConstraints. The count is
-    /// reset here, but items are not cleared.
+    /// reset here, and SetTitle clears the items.
     /// </summary>
     public void SetConstraints(EventDefinition eventDef)
     {

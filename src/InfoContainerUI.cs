@@ -55,9 +55,12 @@ public class InfoContainerUI : GameUIElement
         AddItem(new GameElementFeedback(icon, new ToggledInt(), text, tooltip), false);
     }
 
+    /// <summary>
+    /// A new list, so a clone made from this container keeps its own rows.
+    /// </summary>
     public void Clear()
     {
-        feedbackListUI.Clear();
+        feedbackListUI = new List<GameElementFeedback>();
     }
 
     /// <summary>
