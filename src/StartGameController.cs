@@ -1,4 +1,3 @@
-using System.Collections;
 using System.IO;
 using UnityEngine;
 
@@ -15,16 +14,12 @@ public class StartGameController
     public void LoadGame_Immediate(bool writeDecrypted)
     {
         ISaveSystem saveSystem = Game.I.saveSystemGame;
+        // Clearing deletes the Game-scope statistics from the save system, so it runs before the load.
+        Game.I.StartCoroutine(Game.I.ClearGame());
         saveSystem.Load();
         if (writeDecrypted)
             File.WriteAllText(Path.ChangeExtension(saveSystem.SavePath, null) + "_decrypted.json", saveSystem.ContentsToJSON());
         saveGameData.Initialise(Game.I);
-        Game.I.StartCoroutine(LoadCO());
-    }
-
-    private IEnumerator LoadCO()
-    {
-        yield return Game.I.ClearGame();
-        yield return saveGameData.Load(Game.I, default(Ref<bool>));
+        Game.I.StartCoroutine(saveGameData.Load(Game.I, default(Ref<bool>)));
     }
 }
