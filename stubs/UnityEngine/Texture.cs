@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Texture: a width x height block of RGBA32 pixels, bottom row first.
 using System;
+using System.Runtime.InteropServices;
 
 namespace UnityEngine
 {
@@ -20,14 +21,8 @@ namespace UnityEngine
 
         internal void Fill(Color c)
         {
-            byte r = ToByte(c.r), g = ToByte(c.g), b = ToByte(c.b), a = ToByte(c.a);
-            for (int i = 0; i < pixels.Length; i += 4)
-            {
-                pixels[i] = r;
-                pixels[i + 1] = g;
-                pixels[i + 2] = b;
-                pixels[i + 3] = a;
-            }
+            byte[] pixel = { ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a) };
+            MemoryMarshal.Cast<byte, uint>(pixels.AsSpan()).Fill(BitConverter.ToUInt32(pixel));
         }
 
         internal static byte ToByte(float f) => (byte)MathF.Round(Mathf.Clamp01(f) * 255f);
