@@ -27,9 +27,11 @@ public class CaptureTests : GameTest
         return writer.ToString();
     }
 
-    // The game ignores key presses for ten frames after Steam Input picks its action set.
+    // A small screen keeps frames quick. The game ignores key presses for ten frames after Steam
+    // Input picks its action set.
     static void StartAndSettle()
     {
+        Screen.SetResolution(64, 48, false);
         StartGame();
         RunFrames(10);
     }
@@ -101,7 +103,6 @@ public class CaptureTests : GameTest
     [Fact]
     public void ScreenshotKeyWritesPngsOfTheScreenSize()
     {
-        Screen.SetResolution(64, 48, false);
         StartAndSettle();
         StaticInput.SetBinding(GameInput.takeScreenshot, SharedKey.Alpha2, InputSystem.MouseAndKeyboard);
         string folder = Path.Combine(dataPath, "Screenshots");
