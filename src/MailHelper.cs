@@ -69,8 +69,8 @@ public class MailHelper : MonoSingleton<MailHelper>
 
             }
 
-            SmtpClient smtpServer = new SmtpClient("smtp.gmail.com");
-            smtpServer.Port = 587;
+            SmtpClient smtpServer = new SmtpClient(GConfig.I.mailServer);
+            smtpServer.Port = GConfig.I.mailPort;
             smtpServer.Credentials = new System.Net.NetworkCredential("feedback@studio.example", "<SMTP_PASSWORD>") as ICredentialsByHost;
             smtpServer.EnableSsl = true;
 
