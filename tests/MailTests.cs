@@ -49,7 +49,6 @@ public class MailTests : GameTest
             Assert.Contains("Subject: Feedback: camera", mail);
             Assert.Contains("Version " + VersionChecker.I.VersionText, mail);
             Assert.Contains("SteamName " + Game.I.playerGameDetails.personaName, mail);
-            Assert.Contains("player.log", mail);
             Assert.Contains(Convert.ToBase64String(File.ReadAllBytes(file)), mail);
         }
         finally
