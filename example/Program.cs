@@ -7,6 +7,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 
+// Feedback mail goes to this machine, not to the game's mail server.
+GConfig.I.mailServer = "localhost";
 new GameObject("Game").AddComponent<Game>();
 
 HashSet<string> axesSet = new HashSet<string>();

@@ -35,6 +35,7 @@ namespace UnityEngine
             {
                 if (!(b is Camera cam) || !Runs(cam)) continue;
                 if (cam.targetTexture == null) cam.Render();
+                RenderTexture.active = cam.targetTexture;
                 foreach (MonoBehaviour m in cam.gameObject.GetComponents<MonoBehaviour>())
                     if (Runs(m)) Send(m, "OnPostRender");
             }
