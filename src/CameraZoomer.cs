@@ -179,8 +179,10 @@ public class CameraZoomer : GameVisualElement
 		_isAnimatingZoom = false;
 		CanPan = true;
 
-		ResetZoomLevel();
 		UpdateUnzoomedOrthoSize();
+		ResetZoomLevel();
+		ForceManualSizeToDefault();
+		advancedWantedZoomOrthoSize = _unzoomedOrthoSize;
 	}
 
 	public void UpdateUnzoomedOrthoSize()
@@ -583,8 +585,6 @@ public class CameraZoomer : GameVisualElement
 		// The level only goes up one step and is capped at ZOOM_IN. When moveOnly is set the level
 		// is kept.
 		int nextZoom = Mathf.Clamp(_zoomedChoice + 1, ZOOM_OUT, ZOOM_IN);
-		if (moveOnly)
-			nextZoom = wasZoomed;
 
 		switch (wasZoomed)
 		{
@@ -614,6 +614,8 @@ public class CameraZoomer : GameVisualElement
 				break;
 		}
 
+		if (moveOnly)
+			nextZoom = wasZoomed;
 		_zoomedChoice = nextZoom;
 
 		if (manual)
@@ -654,10 +656,11 @@ public class CameraZoomer : GameVisualElement
 		zoomFrom = CameraPos;
 
 		int wasZoomed = _zoomedChoice;
-		int nextZoom = _zoomedChoice - 1;
+		int nextZoom = Mathf.Clamp(_zoomedChoice - 1, ZOOM_OUT, ZOOM_IN);
 
 		switch (wasZoomed)
 		{
+			case ZOOM_OUT:
 			case UNZOOM:
 				orthoSizeTo = ZoomedOutSize;
 				orthoSizeFrom = UnzoomedSize;
@@ -1220,6 +1223,7 @@ public class CameraZoomer : GameVisualElement
 	{
 		zoomCooldown = maxZoomCooldown;
 
+		ForceManualSizeToDefault();
 		ResetZoom(true);
 
 		if (ShouldHideMenusOnManualZoom)
