@@ -152,10 +152,10 @@ namespace UnityEngine
         {
             var copy = new GameObject(src.name) { active = src.active };
             Transform from = src.transform, to = copy.transform;
+            to.Attach(parent);
             to.position = from.position;
             to.rotation = from.rotation;
             to.localScale = from.localScale;
-            to.Attach(parent);
             map[src] = copy;
             map[from] = to;
             foreach (Component c in src.components)

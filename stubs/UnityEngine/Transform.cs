@@ -12,7 +12,14 @@ namespace UnityEngine
         {
         }
 
-        public Vector3 position { get; set; }
+        private Vector3 localPos;
+
+        // The position follows the parent's (the parent's rotation and scale are not applied).
+        public Vector3 position
+        {
+            get => parentTransform != null ? parentTransform.position + localPos : localPos;
+            set => localPos = parentTransform != null ? value - parentTransform.position : value;
+        }
 
         public Quaternion rotation { get; set; } = Quaternion.identity;
 
@@ -31,7 +38,9 @@ namespace UnityEngine
         public void SetParent(Transform parent)
         {
             bool was = gameObject.activeInHierarchy;
+            Vector3 p = position;
             Attach(parent);
+            position = p;
             if (was != gameObject.activeInHierarchy) gameObject.ActiveChanged();
         }
 
