@@ -42,16 +42,6 @@ namespace UnityEngine
             return new Color(pixels[i] / 255f, pixels[i + 1] / 255f, pixels[i + 2] / 255f, a);
         }
 
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x < 0 || y < 0 || x >= width || y >= height) return;
-            int i = (y * width + x) * 4;
-            pixels[i] = ToByte(color.r);
-            pixels[i + 1] = ToByte(color.g);
-            pixels[i + 2] = ToByte(color.b);
-            pixels[i + 3] = format == TextureFormat.RGB24 ? (byte)255 : ToByte(color.a);
-        }
-
         // RGBA32 bytes, taken row for row as given.
         public void LoadRawTextureData(byte[] data)
         {

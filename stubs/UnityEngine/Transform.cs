@@ -31,10 +31,6 @@ namespace UnityEngine
             set => SetParent(value);
         }
 
-        public int childCount => children.Count;
-
-        public Transform GetChild(int index) => children[index];
-
         public void SetParent(Transform parent)
         {
             bool was = gameObject.activeInHierarchy;
