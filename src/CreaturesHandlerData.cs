@@ -14,7 +14,8 @@ public class CreaturesHandlerData : AbstractSaveData
     {
         List<Vector3> list = new List<Vector3>();
         foreach (Creature creature in h.GetAllCreatures())
-            list.Add(creature.pos);
+            if (creature != null)
+                list.Add(creature.pos);
         positions.SetValues(list);
     }
 

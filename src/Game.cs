@@ -174,6 +174,7 @@ public class Game : MonoSingleton<Game>
 
     public IEnumerator InitialisePostLoad()
     {
+        WorldTransform.position = WorldPosForSaving;
         phase = GamePhase.PLAY;
         FinishedPostAwake = true;
         yield break;

@@ -45,11 +45,12 @@ public class SaveGameTests : GameTest
         game.researchHandler.containerSelectionChoices_DefID[4] = hut.ID;
         game.researchHandler.containerSelectionChoices[5] = 2;
         game.creaturesHandler.Spawn().tr.position = new Vector3(1, 2, 0);
+        UnityEngine.Object.Destroy(game.creaturesHandler.Spawn().gameObject);
         game.elderDefinitionHandler.currentElderIndex = 1;
         game.eventController.ApocalypseIsOn = true;
         game.playerGameDetails.saveData.saveVersion = 5;
         game.statisticsHandler.Increment(StatisticType.N_DAYS_PASSED, 4);
-        game.WorldTransform.position = new Vector3(3, 4, 0);
+        game.WorldTransform.position = new Vector3(3, 4.5f, 0);
         Game.CurrentTurn = 9;
         game.phase = Game.GamePhase.INTRO;
         wood.SetEncountered();
@@ -90,7 +91,8 @@ public class SaveGameTests : GameTest
         Assert.Equal(1, game.elderDefinitionHandler.currentElderIndex);
         Assert.True(game.eventController.ApocalypseIsOn);
         Assert.Equal(9, Game.CurrentTurn);
-        Assert.Equal(new Vector3(3, 4, 0), game.WorldPosForSaving);
+        Assert.Equal(new Vector3(3, 4.5f, 0), game.WorldPosForSaving);
+        Assert.Equal(new Vector3(3, 4.5f, 0), game.WorldPos);
         Assert.Equal(4, game.statisticsHandler.GetValue(StatisticScope.Game, StatisticType.N_DAYS_PASSED));
         Assert.True(wood.IsEncountered());
         Assert.Equal(2, game.researchHandler.containerSelectionChoices[5]);
@@ -123,6 +125,7 @@ public class SaveGameTests : GameTest
         Game.CurrentTurn = 1;
         Game.I.statisticsHandler.Increment(StatisticType.N_DAYS_PASSED, 1);
         Game.I.scalesHandler.AllBalances[0].saveData.balance = 0;
+        Game.I.WorldTransform.position = Vector3.zero;
         data.Clear();
         Assert.False(wood.IsEncountered());
 

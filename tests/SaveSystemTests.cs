@@ -88,6 +88,7 @@ public class SaveSystemTests : GameTest
         StartGame();
         ISaveSystem saves = Game.I.saveSystemGame;
         saves.SetInt("turn", 12);
+        saves.Set("name", "Zoë Ñandú");
         RunUntil(saves.SaveCO());
         string cloud = Path.Combine(dataPath, "SteamCloud", "game0.age");
         Assert.Equal(saves.ContentsToJSON(), File.ReadAllText(cloud));
@@ -96,11 +97,13 @@ public class SaveSystemTests : GameTest
         JSONSaveSystem loaded = NewGameSaves();
         RunUntil(loaded.LoadCO());
         Assert.Equal(12, loaded.GetInt("turn"));
+        Assert.Equal("Zoë Ñandú", loaded.GetString("name"));
         Assert.Null(MiniJSON.Json.Deserialize(JSONSaveSystem.ReadFile(loaded.SavePath)));
         saves.Delete();
         loaded = NewGameSaves();
         loaded.Load();
         Assert.Equal(12, loaded.GetInt("turn"));
+        Assert.Equal("Zoë Ñandú", loaded.GetString("name"));
 
         File.WriteAllText(cloud, "[{},{},{},{},{}]");
         RunUntil(loaded.ForceUploadToCloud());

@@ -57,7 +57,7 @@ namespace MiniJSON
         public static string Serialize(object obj)
         {
             var text = new StringWriter(CultureInfo.InvariantCulture);
-            using (var writer = new JsonTextWriter(text))
+            using (var writer = new JsonTextWriter(text) { StringEscapeHandling = StringEscapeHandling.EscapeNonAscii })
                 Write(writer, obj);
             return text.ToString();
         }
