@@ -66,6 +66,11 @@ public class EventPanelTests : GameTest
         Assert.Equal(new[] { "result_event_effect_ScaleLower", "result_event_effect_BuildingDamage_chance", "result_event_effect_Tag" }, Rows(info));
         Assert.Equal(("Farmers", "", "Villagers"), (info.feedbackListUI[0].name.pars[0], info.feedbackListUI[0].tooltip.Text, info.feedbackListUI[1].name.pars[0]));
         Assert.Equal("Villagers got the tag Brave", info.feedbackListUI[2].name.Text);
+        Assert.NotNull(info.feedbackListUI[1].sprite);
+
+        logic.gameObject.AddComponent<PipoEventSelector>().DefinitionType = GameDefinitionType.PipDefinition;
+        Panel<EventSelectorUI>(out InfoContainerUI selectors).SetSelectors(ev);
+        Assert.NotNull(Assert.Single(selectors.feedbackListUI).sprite);
     }
 
     [Fact]
