@@ -13,6 +13,7 @@ public class GConfig
     public bool sendAnalytics = true;
     public bool enableSteam = true;
     public bool enableSteamInEditor = false;
+    public PlatformType platformType = PlatformType.Steam;
     public bool EnableAchievements = true;
     public bool EnableControllerSupport = true;
     public bool useCloudSaves = true;

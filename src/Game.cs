@@ -100,7 +100,9 @@ public class Game : MonoSingleton<Game>
         cursorGui = new CursorGui();
         pauseMenu = new PauseMenu();
 
-        gameObject.AddComponent<PlatformManager>().Initialise();
+        PlatformManager platformManager = gameObject.AddComponent<PlatformManager>();
+        platformManager.PlatformType = GConfig.I.platformType;
+        platformManager.Initialise();
         if (PlatformManager.Initialized)
             playerGameDetails.personaName = PlatformManager.GetPersonaName();
         gameObject.AddComponent<StaticInput>();

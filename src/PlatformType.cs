@@ -1,4 +1,5 @@
 public enum PlatformType
 {
-    Steam
+    Steam,
+    Fake
 }

@@ -156,4 +156,20 @@ public class PlatformTests : GameTest
         manager.Platform.ScoreKeeper.DoPostScore(new HighScore { score = 1 });
         Assert.True(manager.Platform.ScoreKeeper.FoundError);
     }
+
+    [Fact]
+    public void OfflinePlatformComesUpWithoutSteam()
+    {
+        GConfig.I.platformType = PlatformType.Fake;
+        StartGame();
+
+        Assert.True(PlatformManager.Initialized);
+        Assert.Equal(("Player", "english", 1), (PlatformManager.GetPersonaName(), PlatformManager.GetCurrentGameLanguage(), PlatformManager.GetPlayerIcon().width));
+        Assert.Null(Game.I.GetComponent<SteamAchievementsController>());
+        IScoreKeeper keeper = PlatformManager.Instance.ScoreKeeper;
+        Assert.True(keeper.FoundError);
+        Assert.False(keeper.TryRetrieveScores(new HighscoreResult()));
+        Host.Reset();
+        Assert.False(PlatformManager.Initialized);
+    }
 }

@@ -51,6 +51,8 @@ namespace NetworkCode
                 if (DConfig.I.steamVerbose) Debug.Log("[Platform] enableSteamInEditor is false.");
                 return;
             }
+            if (PlatformType == PlatformType.Fake)
+                Platform = new FakePlatform();
             // Must be set before Platform.Initialise, which adds its achievements component to
             // this object's gameObject through Instance.
             Instance = this;
