@@ -5,10 +5,11 @@ using Xunit;
 public class AnalyticsTests : GameTest
 {
     [Fact]
-    public void EventsCarryTheGameplayKeysWhileSendingIsOn()
+    public void EventsCarryTheGameplayKeysWhileSendingAndCollectionAreOn()
     {
         var service = (AnalyticsServiceStandIn)AnalyticsService.Instance;
         service.Events.Clear();
+        OConfig.Instance.analyticsOptedIn = true;
         StartGame();
         Game.CurrentTurn = 12;
         Game.I.difficultyHandler.difficulty = DifficultyChoice.HARD;
@@ -17,6 +18,9 @@ public class AnalyticsTests : GameTest
         AnalyticsHelper.Send("game_won", new Dictionary<string, object> { { "score", 40 } });
         GConfig.I.sendAnalytics = false;
         AnalyticsHelper.Send("game_lost", new Dictionary<string, object>());
+        GConfig.I.sendAnalytics = true;
+        AnalyticsHelper.I.AnalyticsOptOut();
+        AnalyticsHelper.Send("menu_opened", new Dictionary<string, object>());
         Game.CurrentTurn = 0;
 
         var sent = Assert.Single(service.Events);

@@ -1,4 +1,5 @@
-// Stands in for the analytics service behind AnalyticsService.Instance: records and prints events.
+// Stands in for the analytics service behind AnalyticsService.Instance: records and prints events while data
+// collection is on, and drops them while it is off.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,6 +13,8 @@ namespace Unity.Services.Analytics
 
         public void CustomData(string eventName, IDictionary<string, object> eventParams)
         {
+            if (!DataCollectionStarted)
+                return;
             var copy = eventParams == null ? new Dictionary<string, object>() : new Dictionary<string, object>(eventParams);
             Events.Add(new KeyValuePair<string, Dictionary<string, object>>(eventName, copy));
             Console.WriteLine($"[Analytics] {eventName} {{{string.Join(", ", copy.Select(p => p.Key + "=" + p.Value))}}}");
