@@ -23,6 +23,8 @@ namespace UnityEngine
 
         public static Quaternion AngleAxis(float angle, Vector3 axis)
         {
+            if (axis == Vector3.zero)
+                return identity;
             Vector3 n = axis.normalized;
             float half = angle * Mathf.Deg2Rad * 0.5f, s = MathF.Sin(half);
             return new Quaternion(n.x * s, n.y * s, n.z * s, MathF.Cos(half));
