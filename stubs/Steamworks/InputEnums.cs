@@ -16,8 +16,6 @@ namespace Steamworks
 
     public enum ESteamInputGlyphSize
     {
-        k_ESteamInputGlyphSize_Small = 0,
-        k_ESteamInputGlyphSize_Medium,
-        k_ESteamInputGlyphSize_Large
+        k_ESteamInputGlyphSize_Small = 0
     }
 }

@@ -3,8 +3,6 @@ namespace Unity.Services.UserReporting.Client
 {
     public enum MetricsGatheringMode
     {
-        Legacy,
-        Automatic,
         Disabled
     }
 }

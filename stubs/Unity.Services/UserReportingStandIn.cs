@@ -1,4 +1,4 @@
-// Stands in for the user reporting service behind UserReportingService.Instance: keeps the last configuration.
+// Stands in for the user reporting service behind UserReportingService.Instance: takes the configuration and answers at once.
 using System;
 using Unity.Services.UserReporting.Client;
 
@@ -6,11 +6,8 @@ namespace Unity.Services.UserReporting
 {
     public class UserReportingStandIn : IUserReporting
     {
-        public UserReportingClientConfiguration Configuration { get; private set; }
-
         public void Configure(UserReportingClientConfiguration configuration, Action callback)
         {
-            Configuration = configuration;
             callback?.Invoke();
         }
     }

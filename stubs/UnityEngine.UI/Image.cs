@@ -4,7 +4,5 @@ namespace UnityEngine.UI
     public class Image : MonoBehaviour
     {
         public Sprite sprite { get; set; }
-
-        public Color color { get; set; } = Color.white;
     }
 }
