@@ -3,12 +3,13 @@ using Prirorex.Saving;
 
 public class EventControllerData : AbstractSaveData
 {
-    private EventController eventController;
     private bool apocalypseIsOn;
 
+    /// <summary>
+    /// Nothing to keep: SetValues and GetValues are handed the controller.
+    /// </summary>
     public void Connect(EventController c)
     {
-        eventController = c;
     }
 
     public void SetValues(EventController c)

@@ -7,7 +7,6 @@ using UnityEngine;
 /// </summary>
 public class MapControllerData : AbstractSaveData
 {
-    private MapController mapController;
     private Vector3[] positions;
 
     public MapControllerData(int nTerrains)
@@ -15,9 +14,11 @@ public class MapControllerData : AbstractSaveData
         positions = new Vector3[nTerrains];
     }
 
+    /// <summary>
+    /// Nothing to keep: SetValues and GetValues are handed the controller.
+    /// </summary>
     public void Connect(MapController m)
     {
-        mapController = m;
     }
 
     public void SetValues(MapController m)

@@ -2,12 +2,13 @@ using Prirorex.Saving;
 
 public class PlayerGameDetailsData : AbstractSaveData
 {
-    private PlayerGameDetails details;
     private PlayerGameDetailsSaveData saveData = new PlayerGameDetailsSaveData();
 
+    /// <summary>
+    /// Nothing to keep: SetValues and GetValues are handed the details.
+    /// </summary>
     public void Connect(PlayerGameDetails d)
     {
-        details = d;
     }
 
     public void SetValues(PlayerGameDetails d)
