@@ -109,6 +109,9 @@ public class ControllerIconUI : GameUIElement, IControllerUI
                         Texture2D tex = new Texture2D(2, 2);
                         tex.LoadImage(fileData); //..this will auto-resize the texture dimensions.
 
+                        // The texture loaded by the previous redraw is destroyed.
+                        if (glyphTexture != null) Destroy(glyphTexture);
+                        glyphTexture = tex;
                         this.iconUIRaw.texture = tex;
                         this.keyBackUI.SetActive(false);
                         this.textUI.SetActive(false);
@@ -141,6 +144,9 @@ public class ControllerIconUI : GameUIElement, IControllerUI
                         Texture2D tex = new Texture2D(2, 2);
                         tex.LoadImage(fileData); //..this will auto-resize the texture dimensions.
 
+                        // The texture loaded by the previous redraw is destroyed.
+                        if (glyphTexture != null) Destroy(glyphTexture);
+                        glyphTexture = tex;
                         this.iconUIRaw.texture = tex;
                         this.keyBackUI.SetActive(false);
                         this.textUI.SetActive(false);
@@ -280,7 +286,7 @@ public class ControllerIconUI : GameUIElement, IControllerUI
 
         if (hideIfNone && !assigned)
         {
-            this.gameObject.SetActiveFast(true);
+            this.gameObject.SetActiveFast(false);
         }
     }
 
@@ -325,6 +331,7 @@ public class ControllerIconUI : GameUIElement, IControllerUI
     public Image keyBackUI;
     public TextUI textUI;
     public RawImage iconUIRaw;
+    private Texture2D glyphTexture;
 
     /// <summary>
     /// Shared by every instance and overwritten on each lookup, so only origins[0] read right after

@@ -74,6 +74,9 @@ public class ControllerIconTests : GameTest
         Assert.Equal("sprite:btn_lsU", Shown(pinned));
         StaticInput.SwitchInputSystem(InputSystem.Controller);
         Assert.Equal("sprite:btn_lsU", Shown(pinned));
+        pinned.Assign(SharedKey.HorizontalLeft);
+        pinned.Redraw(true);
+        Assert.False(pinned.gameObject.activeSelf);
     }
 
     [Fact]
