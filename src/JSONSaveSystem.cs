@@ -70,12 +70,12 @@ public class JSONSaveSystem : ISaveSystem
     }
 
     /// <summary>
-    /// Load errors are only logged, so the slot still changes when loading fails. The dictionaries
-    /// then keep whatever they held before.
+    /// Load errors are only logged, so the slot still changes when loading fails. The stores are
+    /// emptied first, so they then hold nothing of the previous slot.
     /// </summary>
     public void ForceSlotAndLoad(int slot)
     {
-        this.slot = slot;
+        Initialise(saveKey, slot, useEncryption, useCloud);
         try
         {
             Load();
@@ -317,8 +317,7 @@ public class JSONSaveSystem : ISaveSystem
     /// </summary>
     public IEnumerator ForceUploadToCloud()
     {
-        // Only LoadCO checks this flag. It must be cleared before SaveCO, although SaveCO itself
-        // ignores it.
+        // Only LoadCO checks this flag, and it clears the flag once checked.
         skipCloud = true;
         Game.I.loadingMessage.ShowLoading("Reloading from local " + SaveFileName);
         yield return LoadCO();
@@ -391,6 +390,8 @@ public class JSONSaveSystem : ISaveSystem
                 else Cat.Debug.LogWarning("[Cloud] No cloud loading - UNKNOWN REASON");
             }
         }
+        // Cleared here, so a load that throws below does not leave later loads skipping the cloud.
+        skipCloud = false;
 
 
         // Throws even when the cloud check ran, so callers must treat FileNotFoundException as "no
@@ -910,12 +911,13 @@ public class JSONSaveSystem : ISaveSystem
     /// </summary>
     public IEnumerator SaveCO()
     {
+        // Copies, because the worker thread serializes them while the game goes on setting values.
         List<object> saveList = new List<object>();
-        saveList.Add(intValues);
-        saveList.Add(boolValues);
-        saveList.Add(stringValues);
-        saveList.Add(floatValues);
-        saveList.Add(stringObjectValues);
+        saveList.Add(new Dictionary<string, int>(intValues));
+        saveList.Add(new Dictionary<string, bool>(boolValues));
+        saveList.Add(new Dictionary<string, string>(stringValues));
+        saveList.Add(new Dictionary<string, float>(floatValues));
+        saveList.Add(new Dictionary<string, string>(stringObjectValues));
 
         // Logged through LogError, so the output shows up at error level on every save.
         Debug.LogError(string.Format("SAVING JSON  {0} - {1} {2} {3} {4} {5}",
@@ -928,8 +930,7 @@ public class JSONSaveSystem : ISaveSystem
             ));
 
 
-        // The dictionaries are serialized on a worker thread. Changing them while this task runs
-        // can break or mix the output.
+        // The copies are serialized on a worker thread.
         Task<string> serializeTask = Task<string>.Factory.StartNew(() => AsyncSerialize(saveList));
 
         while (!serializeTask.IsCompleted)

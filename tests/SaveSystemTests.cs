@@ -188,7 +188,7 @@ public class SaveSystemTests : GameTest
         Assert.Equal(1, saves.GetInt("x"));
         saves.ForceSlotAndLoad(5);
         Assert.Equal(5, saves.SaveSlot);
-        Assert.Equal(1, saves.GetInt("x"));
+        Assert.Equal(0, saves.GetInt("x"));
         saves.ForceSaveKey("other");
         Assert.EndsWith("/other5.age", saves.SavePath);
 
