@@ -245,8 +245,10 @@ public class CameraZoomer : GameVisualElement
 
 	public void Update()
 	{
-		// Cleared every frame, so it is true only on frames where a drag moved the camera.
+		// Cleared every frame, so it is true only on frames where a drag moved the camera, and the
+		// zoom delta is nonzero only on frames that sampled a scroll.
 		isDragging = false;
+		zoomAxisDelta = 0;
 
 		if (Config.DEBUG_KEYS)
 		{
@@ -1007,8 +1009,8 @@ public class CameraZoomer : GameVisualElement
 	{
 		if (ADVANCED_ZOOM && !_isPerformingZoomCO)
 		{
-            // The local copy reads the value sampled in Update this frame. While the cooldown or
-            // UI blocks sampling, the last value keeps being applied.
+            // The local copy reads the value sampled in Update this frame. While the UI or input
+            // blocks sampling, it stays zero.
             var zoomAxisDelta = this.zoomAxisDelta;
 			if(zoomAxisDelta != 0)
 			{

@@ -154,6 +154,12 @@ public class CameraTests : GameTest
         RunFrames(30);
         Assert.True(Size > 5f);
         Assert.True(Zoomer.IsZoomedOut);
+
+        Scroll(1f);
+        float scrolled = Size;
+        Input.SetMousePosition(new Vector3(-5f, 10f, 0f));
+        RunFrames(5);
+        Assert.Equal(scrolled, Size);
     }
 
     [Fact]
