@@ -49,6 +49,8 @@ public class GConfig
     // Feedback mail
     public string mailServer = "smtp.gmail.com";
     public int mailPort = 587;
+    // The account's password is not kept in the game: it comes from the environment.
+    public string mailPassword = System.Environment.GetEnvironmentVariable("FEEDBACK_MAIL_PASSWORD");
 
     public bool IsSteamEnabled()
     {

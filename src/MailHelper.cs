@@ -16,7 +16,7 @@ using Cat.Localization;
 /// </summary>
 public class MailHelper : MonoSingleton<MailHelper>
 {
-    private bool mailSent;
+    private volatile bool mailSent;
 
     private MailMessage mail;
 
@@ -71,7 +71,7 @@ public class MailHelper : MonoSingleton<MailHelper>
 
             SmtpClient smtpServer = new SmtpClient(GConfig.I.mailServer);
             smtpServer.Port = GConfig.I.mailPort;
-            smtpServer.Credentials = new System.Net.NetworkCredential("feedback@studio.example", "<SMTP_PASSWORD>") as ICredentialsByHost;
+            smtpServer.Credentials = new System.Net.NetworkCredential("feedback@studio.example", GConfig.I.mailPassword) as ICredentialsByHost;
             smtpServer.EnableSsl = true;
 
             smtpServer.UseDefaultCredentials = false;
@@ -130,8 +130,11 @@ public class MailHelper : MonoSingleton<MailHelper>
 
     void HandleSendCompleted(object sender, AsyncCompletedEventArgs e)
     {
-        mailSent = true;
+        // The result is stored before the flag, because WaitForSentCO reads it once the flag is
+        // set.
         lastArgs = e;
+        ((SmtpClient)sender).Dispose();
+        mailSent = true;
     }
 
     void SendMailManual(string subject, params string[] filesToAttach)
