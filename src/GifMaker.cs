@@ -32,7 +32,8 @@ public class GifMaker : MonoBehaviour
     void Configure()
     {
         // A new texture and encoder are made for every recording, so each one gets its own
-        // timestamped file.
+        // timestamped file. The previous recording's texture is destroyed.
+        if (renderTexture != null) Destroy(renderTexture);
         renderTexture = new RenderTexture(width, height, 24);
         renderCamera.enabled = false;
         renderCamera.targetTexture = renderTexture;

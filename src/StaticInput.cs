@@ -1010,7 +1010,7 @@ public class StaticInput : MonoBehaviour
             return (int) k >= JOY_BTN_START;
         }
 
-        return (int) k <= JOY_BTN_START || (int) k >= MOUSE_ADDITIONAL_START;
+        return (int) k < JOY_BTN_START || (int) k >= MOUSE_ADDITIONAL_START;
     }
 
     public static bool IsKeyValidForSystem(GameInput gameInput, InputSystem inputSystem)
@@ -1056,7 +1056,7 @@ public class StaticInput : MonoBehaviour
 
     public static void OpenKeyboard(string existingText, string description)
     {
-        m_GamepadTextInputDismissed = Callback<GamepadTextInputDismissed_t>.Create(OnGamepadTextInputDismissed);
+        m_GamepadTextInputDismissed ??= Callback<GamepadTextInputDismissed_t>.Create(OnGamepadTextInputDismissed);
 
         // Invoke keyboard
         // 0 == only single line, 1 == multi-line with return allowed
