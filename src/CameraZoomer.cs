@@ -223,7 +223,7 @@ public class CameraZoomer : GameVisualElement
 			if (!IsZoomedIn) return;
 			if (_isAnimatingZoom) return;
 
-			SetPos(CameraPos + (Vector3)r.deltaTranslation * (Time.deltaTime * .015625f * PanSpeed), true);
+			SetPos(CameraPos + (Vector3)r.deltaTranslation * (Time.deltaTime * manualControlSpeed * PanSpeed), true);
 		};
 	}
 	TKPinchRecognizer pinchRecognizer;
@@ -354,7 +354,7 @@ public class CameraZoomer : GameVisualElement
 							startDragCameraPos = CameraPos;
 						}
 
-						panControl = (GameInput)18;//Mouse wheel button
+						panControl = GameInput.cameraPan;//Mouse wheel button
 						if (StaticInput.InputKeep(panControl))
 						{
 							currentDragPos = UnityEngine.Input.mousePosition;
@@ -376,16 +376,16 @@ public class CameraZoomer : GameVisualElement
 									break;
 
 								case 0:
-									clickOffset *= (float)PanMouseMultiplier / 130f;
+									clickOffset *= PanMouseMultiplier / 130f;
 									break;
 
 								case 1:
-									clickOffset *= (float)PanMouseMultiplier / 260f;
+									clickOffset *= PanMouseMultiplier / 260f;
 									break;
 							}
 
 							if (ADVANCED_ZOOM)
-								clickOffset = Vector3.Lerp(clickOffset, clickOffset * (float)PanMouseMultiplier / 260f, (ZoomLevel + 1) / 2f);
+								clickOffset = Vector3.Lerp(clickOffset, clickOffset * PanMouseMultiplier / 260f, (ZoomLevel + 1) / 2f);
 
 							// Ignores sub-0.1-pixel jitter so a plain click does not count as a
 							// drag.
@@ -505,7 +505,7 @@ public class CameraZoomer : GameVisualElement
 						if (CONTINUOUS_ALIGN_TO_VIEW)
 							continuousAlignFactor = 0.2f;
 
-						SetPos(CameraPos + input * (Time.deltaTime * .015625f * PanSpeed * continuousAlignFactor), true);
+						SetPos(CameraPos + input * (Time.deltaTime * manualControlSpeed * PanSpeed * continuousAlignFactor), true);
 					}
 				}
 
@@ -1054,14 +1054,14 @@ public class CameraZoomer : GameVisualElement
 			{
 				Vector3 screenPos = UIUtils.CursorScreenPos;
 
-				int rightBound = 210;
-				int leftBound = 160;
+				int leftBound = 210;
+				int rightBound = 160;
 				int bottomBound = 130;
 				int topBound = 130;
 
 				// The margins are in pixels. When the controller cursor enters them, the camera
 				// eases toward the hovered terrain at 0.3 of the distance.
-				if (screenPos.x > Screen.width - leftBound || screenPos.x < rightBound || screenPos.y > Screen.height - topBound || screenPos.y < bottomBound)
+				if (screenPos.x > Screen.width - rightBound || screenPos.x < leftBound || screenPos.y > Screen.height - topBound || screenPos.y < bottomBound)
 				{
 					if(Game.I.BuildingPlacementHandler.hoveredTerrain != null)
 						FollowStep(Game.I.BuildingPlacementHandler.hoveredTerrain.tr, 0.3f);
