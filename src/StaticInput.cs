@@ -102,9 +102,9 @@ public class StaticInput : MonoBehaviour
             var initial = CurrentInputSystem;
             var system = initial;
 
-            var result = DetectSharedKey(SharedKey.Mouse0, InputSystem.MouseAndKeyboard, down: true, ignoreSystem: true, ignoreSpecialFocus: true);
-            result = result || DetectSharedKey(SharedKey.Mouse1, InputSystem.MouseAndKeyboard, down: true, ignoreSystem: true, ignoreSpecialFocus: true);
-            result = result && UIUtils.MouseIsOnScreen;
+            var mouseOn = DetectSharedKey(SharedKey.Mouse0, InputSystem.MouseAndKeyboard, down: true, ignoreSystem: true, ignoreSpecialFocus: true);
+            mouseOn = mouseOn || DetectSharedKey(SharedKey.Mouse1, InputSystem.MouseAndKeyboard, down: true, ignoreSystem: true, ignoreSpecialFocus: true);
+            mouseOn = mouseOn && UIUtils.MouseIsOnScreen;
 
             bool controllerOn = false;
             if (GConfig.I.EnableControllerSupport)
@@ -123,7 +123,7 @@ public class StaticInput : MonoBehaviour
 
             if (initial != InputSystem.Controller && controllerOn) system = InputSystem.Controller;
 
-            if (initial != InputSystem.MouseAndKeyboard && result) system = InputSystem.MouseAndKeyboard;
+            if (initial != InputSystem.MouseAndKeyboard && mouseOn) system = InputSystem.MouseAndKeyboard;
 
             if (initial != system)
             {
@@ -254,8 +254,7 @@ public class StaticInput : MonoBehaviour
     {
         var actionHandle = GetDigitalActionHandle(gameInput);
         var data = SteamInput.GetDigitalActionData(Controller1InputHandle, actionHandle);
-        var result = data.bState == 1;
-        return result;
+        return data.bState == 1;
     }
 
     public static InputHandle_t Controller1InputHandle => SteamInputHandles.HasElements() ? SteamInputHandles[0] : default;
@@ -267,8 +266,7 @@ public class StaticInput : MonoBehaviour
             if (!GConfig.I.enableSteam) return false;
             var size = SteamInput.GetConnectedControllers(SteamInputHandles);
 
-            var result = size > 0;
-            return result;
+            return size > 0;
         }
         catch (Exception)
         {
@@ -343,13 +341,13 @@ public class StaticInput : MonoBehaviour
             checkingThisFrameGame[i] = false;
         }
 
-        float d;
+        float deadzone;
 
         float[] v = InputDualAxis(GameInput.AnalogMoveCursor_Joystick);
-        d = 0.2f;
+        deadzone = 0.2f;
 
         pressedDirDown[0] = false;
-        if (v[0] > d)
+        if (v[0] > deadzone)
         {
             if (!pressedDirKeep[0]) pressedDirDown[0] = true;
             pressedDirKeep[0] = true;
@@ -358,7 +356,7 @@ public class StaticInput : MonoBehaviour
             pressedDirKeep[0] = false;
 
         pressedDirDown[1] = false;
-        if (v[0] < -d)
+        if (v[0] < -deadzone)
         {
             if (!pressedDirKeep[1]) pressedDirDown[1] = true;
             pressedDirKeep[1] = true;
@@ -367,7 +365,7 @@ public class StaticInput : MonoBehaviour
             pressedDirKeep[1] = false;
 
         pressedDirDown[2] = false;
-        if (v[1] > d)
+        if (v[1] > deadzone)
         {
             if (!pressedDirKeep[2]) pressedDirDown[2] = true;
             pressedDirKeep[2] = true;
@@ -376,7 +374,7 @@ public class StaticInput : MonoBehaviour
             pressedDirKeep[2] = false;
 
         pressedDirDown[3] = false;
-        if (v[1] < -d)
+        if (v[1] < -deadzone)
         {
             if (!pressedDirKeep[3]) pressedDirDown[3] = true;
             pressedDirKeep[3] = true;
