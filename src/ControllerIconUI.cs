@@ -84,10 +84,10 @@ public class ControllerIconUI : GameUIElement, IControllerUI
             // path.
             if (StaticInput.CurrentInputSystem == InputSystem.Controller && StaticInput.DetectSteamControllerConnected())
             {
-                InputDigitalActionHandle_t handle = StaticInput.GetDigitalActionHandle(this.InputToUse);
+                InputDigitalActionHandle_t digitalHandle = StaticInput.GetDigitalActionHandle(this.InputToUse);
                 // A handle of 0 means the action has no digital binding; only the first origin of
                 // the shared eight-slot buffer is used.
-                if (handle.m_InputDigitalActionHandle > 0 && SteamInput.GetDigitalActionOrigins(StaticInput.Controller1InputHandle, StaticInput.GetActionSetHandle(this.ActionSetHandle), handle, origins) > 0)
+                if (digitalHandle.m_InputDigitalActionHandle > 0 && SteamInput.GetDigitalActionOrigins(StaticInput.Controller1InputHandle, StaticInput.GetActionSetHandle(this.ActionSetHandle), digitalHandle, origins) > 0)
                 {
 
                     string localGlyphPath = SteamInput.GetGlyphPNGForActionOrigin (origins [0], ESteamInputGlyphSize.k_ESteamInputGlyphSize_Small, 0);
@@ -123,8 +123,8 @@ public class ControllerIconUI : GameUIElement, IControllerUI
 
                 // Runs only when the digital lookup found no origin, because the texture fallback
                 // above returns early.
-                InputAnalogActionHandle_t handle2 = StaticInput.GetAnalogActionHandle(this.InputToUse);
-                if (handle2.m_InputAnalogActionHandle > 0 && SteamInput.GetAnalogActionOrigins(StaticInput.Controller1InputHandle, StaticInput.GetActionSetHandle(this.ActionSetHandle), handle2, origins) > 0)
+                InputAnalogActionHandle_t analogHandle = StaticInput.GetAnalogActionHandle(this.InputToUse);
+                if (analogHandle.m_InputAnalogActionHandle > 0 && SteamInput.GetAnalogActionOrigins(StaticInput.Controller1InputHandle, StaticInput.GetActionSetHandle(this.ActionSetHandle), analogHandle, origins) > 0)
                 {
 
                     string localGlyphPath = SteamInput.GetGlyphPNGForActionOrigin (origins [0], ESteamInputGlyphSize.k_ESteamInputGlyphSize_Small, 0);
@@ -132,7 +132,7 @@ public class ControllerIconUI : GameUIElement, IControllerUI
                     sprite = Resources.Load<Sprite>(path);
 
                     if (sprite != null && verbose)
-                        Debug.LogError("Loaded sprite " + sprite!.name + " for button " + this.gameObject.name + " from steam path " + path,this.gameObject);
+                        Debug.LogError("Loaded sprite " + sprite.name + " for button " + this.gameObject.name + " from steam path " + path,this.gameObject);
 
                     if (sprite == null)
                     {
@@ -295,15 +295,14 @@ public class ControllerIconUI : GameUIElement, IControllerUI
         // Keeps the file name without its folder or extension. For example,
         // ".../xbox_button_a.png" becomes "button_a" under the Default folder, because
         // xbox-prefixed glyphs are shared.
-        string stringTranslated = localGlyphPath.Split(Path.DirectorySeparatorChar).Last().Split('.').First();
+        string glyphName = localGlyphPath.Split(Path.DirectorySeparatorChar).Last().Split('.').First();
         string controllerType = StaticInput.ControllerType.ToString();
-        if (stringTranslated.StartsWith("xbox"))
+        if (glyphName.StartsWith("xbox"))
         {
             controllerType = "Default";
-            stringTranslated = stringTranslated.Replace("xbox_","");
+            glyphName = glyphName.Replace("xbox_","");
         }
-        string s = $"Icons/Input/{InputSystem.Controller}/{controllerType}/{stringTranslated}";
-        return s;
+        return $"Icons/Input/{InputSystem.Controller}/{controllerType}/{glyphName}";
     }
 
     /// <summary>
