@@ -69,8 +69,8 @@ public class EffectRecapUI : GameUIElement
     private void SetEffects(EventEffect[] effects, SelectionResult selectionResult, bool showResult, EventDefinition eDef, bool append = false,
         bool showResultInChoice = false, EventPrediction prediction = null)
     {
-        if (this.InfoContainerUI.isNull) this.InfoContainerUI.Set(this.GetComponent<InfoContainerUI>());
-        InfoContainerUI infoUI = this.InfoContainerUI.reference;
+        if (this._infoContainerUI.isNull) this._infoContainerUI.Set(this.GetComponent<InfoContainerUI>());
+        InfoContainerUI infoUI = this._infoContainerUI.reference;
         if (!append)
         {
             infoUI.Clear();
@@ -182,7 +182,7 @@ public class EffectRecapUI : GameUIElement
 
     Ref<OhTooltip> _tooltip;
     Ref<ActivateAgepedia> _agepedia;
-    Ref<InfoContainerUI> InfoContainerUI;
+    Ref<InfoContainerUI> _infoContainerUI;
     
     private void AddEffect(InfoContainerUI infoUI, EventEffect eventEffect, SelectionResult selectionResult, bool showResult)
     {
@@ -226,9 +226,6 @@ public class EffectRecapUI : GameUIElement
 
     private void AddEffect(InfoContainerUI infoUI, SelectionResult selectionResult, bool showResult, Sprite effectSprite, Sprite innerSprite, GameElementDefinition relatedDef, int effectValue, string locKey, string tpKey, string[] tpParams = null, float chance = 1f)
     {
-        int value = effectValue;
-        bool toggle = false;
-
         List<string> locPars = new List<string>();
         locPars.Add(selectionResult.TargetsText);
         if (tpParams != null) locPars.AddRange(tpParams);
@@ -244,8 +241,8 @@ public class EffectRecapUI : GameUIElement
 
         Debug.Log("effect " + locKey + " pars [" + ListUtilities.ToJoinedString(locPars, "", "", ", ") + "] " + LocalizationEngine.GetText(locKey, locPars.ToArray()));
         LocKey tooltip = showResult ? LocKey.EMPTY() : new LocKey(tpKey, locPars.ToArray());
-        GameElementFeedback cssFeedback
-            = new GameElementFeedback(effectSprite, new ToggledInt(toggle, value), new LocKey(locKey, locPars.ToArray())
+        GameElementFeedback feedback
+            = new GameElementFeedback(effectSprite, new ToggledInt(false, effectValue), new LocKey(locKey, locPars.ToArray())
                 , tooltip)
         ;
 
@@ -254,8 +251,8 @@ public class EffectRecapUI : GameUIElement
             relatedDef.SetEncountered();
         }
 
-        cssFeedback.innerSprite = innerSprite;
-        infoUI.AddItem(cssFeedback, false);
+        feedback.innerSprite = innerSprite;
+        infoUI.AddItem(feedback, false);
     }
 
     private GameElementDefinition GetRelatedDef(EventEffect eventEffect)
@@ -272,9 +269,9 @@ public class EffectRecapUI : GameUIElement
 
         if (eventEffect.EffectType == EffectType.BuildingSSCure)
         {
-            if (eventEffect is RemoveAllBSSEventEffect terrain)
+            if (eventEffect is RemoveAllBSSEventEffect removeAll)
             {
-                return terrain.def;
+                return removeAll.def;
             }
 
             return ((CureBSSBuildingEffect)eventEffect).curedBSSDef;
@@ -292,9 +289,9 @@ public class EffectRecapUI : GameUIElement
         
         if (eventEffect.EffectType == EffectType.PipSSCure )
         {
-            if (eventEffect is RemoveAllCSSEventEffect terrain)
+            if (eventEffect is RemoveAllCSSEventEffect removeAll)
             {
-                return terrain.def;
+                return removeAll.def;
             }
 
             return ((CureCSSPipoEffect)eventEffect).curedCSSDef;
@@ -326,14 +323,14 @@ public class EffectRecapUI : GameUIElement
                 return sprite;
             case EffectType.BuildingSSCure:
                 Sprite sprite2;
-                if (eventEffect is CureBSSBuildingEffect buildEffect2)
+                if (eventEffect is CureBSSBuildingEffect cureBuildingEffect)
                 {
-                    sprite2 = buildEffect2.curedBSSDef?.Icon;
+                    sprite2 = cureBuildingEffect.curedBSSDef?.Icon;
                 }
                 else
                 {
-                    RemoveAllBSSEventEffect terrainEffect = eventEffect as RemoveAllBSSEventEffect;
-                    sprite2 = terrainEffect?.def?.Icon;
+                    RemoveAllBSSEventEffect removeAllEffect = eventEffect as RemoveAllBSSEventEffect;
+                    sprite2 = removeAllEffect?.def?.Icon;
                 }
 
                 if (sprite2 == null)
@@ -362,14 +359,14 @@ public class EffectRecapUI : GameUIElement
                 return sprite4;
             case EffectType.PipSSCure:
                 Sprite sprite5;
-                if (eventEffect is CureCSSPipoEffect buildEffect3)
+                if (eventEffect is CureCSSPipoEffect curePipEffect)
                 {
-                    sprite5 = buildEffect3.curedCSSDef?.Icon;
+                    sprite5 = curePipEffect.curedCSSDef?.Icon;
                 }
                 else
                 {
-                    RemoveAllCSSEventEffect terrainEffect = eventEffect as RemoveAllCSSEventEffect;
-                    sprite5 = terrainEffect?.def?.Icon;
+                    RemoveAllCSSEventEffect removeAllEffect = eventEffect as RemoveAllCSSEventEffect;
+                    sprite5 = removeAllEffect?.def?.Icon;
                 }
 
                 if (sprite5 == null)
@@ -408,7 +405,7 @@ public class EffectRecapUI : GameUIElement
         ScaleDefinition scaleDef = null;
         if (eventEffect.IsScaleEffect)
         {
-            scaleDef = (eventEffect as IRiseScaleEffect)!.ScaleDef;
+            scaleDef = (eventEffect as IRiseScaleEffect).ScaleDef;
         }
 
         Sprite sprite = SpritesHandler.Instance.GetEffectTypeIcon(eventEffect.EffectType, scaleDef);
