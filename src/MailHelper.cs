@@ -71,7 +71,7 @@ public class MailHelper : MonoSingleton<MailHelper>
 
             SmtpClient smtpServer = new SmtpClient(GConfig.I.mailServer);
             smtpServer.Port = GConfig.I.mailPort;
-            smtpServer.Credentials = new System.Net.NetworkCredential("feedback@studio.example", GConfig.I.mailPassword) as ICredentialsByHost;
+            smtpServer.Credentials = new System.Net.NetworkCredential("feedback@studio.example", GConfig.I.mailPassword);
             smtpServer.EnableSsl = true;
 
             smtpServer.UseDefaultCredentials = false;
@@ -139,14 +139,14 @@ public class MailHelper : MonoSingleton<MailHelper>
 
     void SendMailManual(string subject, params string[] filesToAttach)
     {
-        string create_development_email_addr_1 = "feedback@studio.example";
+        string feedbackAddress = "feedback@studio.example";
         subject = MyEscapeURL(subject);
         string body = MyEscapeURL("Please Enter your message here\n\n\n\n________\n\nPlease Do Not Modify This\n\nModel: "
                                   + SystemInfo.deviceModel + "\n\nOS: " + SystemInfo.operatingSystem
                                   + "\n\n________");
         // Only the subject and body travel in the mailto: link. The player's own client does the
         // sending.
-        Application.OpenURL("mailto:" + create_development_email_addr_1
+        Application.OpenURL("mailto:" + feedbackAddress
                                       + "?subject=" + subject
                                       + "&body=" + body);
 
