@@ -354,7 +354,7 @@ public class CameraZoomer : GameVisualElement
 							startDragCameraPos = CameraPos;
 						}
 
-						panControl = GameInput.cameraPan;//Mouse wheel button
+						panControl = GameInput.cameraPan;
 						if (StaticInput.InputKeep(panControl))
 						{
 							currentDragPos = UnityEngine.Input.mousePosition;
